@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Component with no behaviour; Main is not a Unity message.
+/// </summary>
+[Serializable]
+public class AdsInfo5 : MonoBehaviour
+{
+	public AdsInfo5()
+	{
+	}
+
+	public virtual void Main()
+	{
+	}
+}
