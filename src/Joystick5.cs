@@ -74,8 +74,8 @@ public class Joystick5 : MonoBehaviour
                }
             }
         }
-        // The sign is flipped: left of center steers positive, so the thumb at maxleft gives +1.
-        steervalue = (center - thumb.position.x) / centdist;
+        // Right of center steers positive, so the thumb at maxright gives +1 and at maxleft -1.
+        steervalue = (thumb.position.x - center) / centdist;
     }
     public virtual void FixedUpdate()
     {

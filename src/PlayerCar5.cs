@@ -51,8 +51,9 @@ public class PlayerCar5 : MonoBehaviour
     }
     public virtual void Start()
     {
-        // Last5Levels still holds its inspector value here, because the build-index check comes
-        // further down in Start.
+        // Build indices above 24 count as the last levels, where any hit reloads the scene instead
+        // of using up a life, so no life icons are shown there.
+        if (SceneManager.GetActiveScene().buildIndex > 24) Last5Levels = true;
         if (Last5Levels)
         {
             int counter1 = 0;
@@ -73,9 +74,6 @@ public class PlayerCar5 : MonoBehaviour
         tempRigidBody.y = tempval1;
         ThisRigidBody.centerOfMass = tempRigidBody;
     
-        // Build indices above 24 count as the last levels, where any hit reloads the scene instead
-        // of using up a life.
-        if (SceneManager.GetActiveScene().buildIndex > 24) Last5Levels = true;
         StartCoroutine(StartTheVeichle());
     }
     bool StopOperating = true;
