@@ -179,6 +179,7 @@ namespace UnityEngine
         internal Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size / 2; }
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
+        public override string ToString() => $"(center {center}, extents {extents})";
 
         /// <summary>How far along the ray it enters this box, or -1 when it misses.</summary>
         internal float Enter(Ray ray)

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -51,6 +52,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
+        public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
     }
 
     public class Component : Object
