@@ -35,6 +35,286 @@ public class GameTests
         Host.Run(seconds);
     }
 
+    static WheelCollider Wheel(string name) => Get<WheelCollider>(name);
+
+    /// <summary>The player's car collides with the named object.</summary>
+    static void Hit(string name) => Host.Collide(Find("Car"), Find(name));
+
+    /// <summary>Replaces the log with what the next seconds of frames add to it.</summary>
+    static System.Collections.Generic.List<string> Logged(float seconds)
+    {
+        Host.Log.Clear();
+        Host.Run(seconds);
+        return Host.Log;
+    }
+
+    [Fact]
+    public void CarStartsUpThenHandsOverControl()
+    {
+        Host.Reset();
+        PlayerPrefs.SetInt("SteerID", 2);
+        Host.Load(1);
+        Assert.False(Find("Pedals").activeSelf);
+        Assert.False(Find("SteerWheel").activeSelf);
+        Host.Frame();
+        Assert.True(Find("Pedals").activeInHierarchy);
+        Assert.True(Find("SteerWheel").activeInHierarchy);
+        Assert.False(Find("Joystick").activeInHierarchy);
+        Assert.True(Get<AudioSource>("StartSound").isPlaying);
+        Assert.False(Get<AudioSource>("EngineSound").isPlaying);
+        Touch("Gas", TouchPhase.Began);
+        Host.Run(1.5f);
+        Assert.True(Get<AudioSource>("EngineSound").isPlaying);
+        Assert.Equal(0, Wheel("WheelRL").motorTorque);
+        Host.Run(0.6f);
+        Touch("Gas", TouchPhase.Began);
+        Host.Run(0.1f);
+        Assert.True(Wheel("WheelRL").motorTorque > 0);
+    }
+
+    [Fact]
+    public void PedalsDriveReverseAndBrake()
+    {
+        Play(1);
+        var wheels = Get<PlayerCar5>("Car").ColliderWheels;
+        Touch("Gas", TouchPhase.Began);
+        Host.Run(0.1f);
+        Assert.All(wheels, w => Assert.True(w.motorTorque > 0));
+        Assert.True(Get<ParticleSystem>("Smoke").isPlaying);
+        // A finger that slid off the pedal still lets go of it; another finger's release does not.
+        Host.Touch(1, TouchPhase.Ended, new Vector2(400, 400));
+        Host.Run(0.1f);
+        Assert.All(wheels, w => Assert.True(w.motorTorque > 0));
+        Host.Touch(0, TouchPhase.Ended, new Vector2(400, 400));
+        Host.Run(0.1f);
+        Assert.All(wheels, w => Assert.Equal(0, w.motorTorque));
+
+        Touch("Reverse", TouchPhase.Began);
+        Host.Run(0.1f);
+        Assert.All(wheels, w => Assert.True(w.motorTorque < 0));
+        Assert.True(Get<AudioSource>("ReverseSound").isPlaying);
+        Assert.True(Find("ReverseLight").activeSelf);
+        Touch("Reverse", TouchPhase.Ended);
+        Host.Frame();
+        Touch("Brake", TouchPhase.Began, 1);
+        Host.Run(0.1f);
+        Assert.All(wheels, w => Assert.Equal(1000, w.brakeTorque));
+        Assert.True(Find("BrakeLight").activeSelf);
+        Assert.False(Get<AudioSource>("ReverseSound").isPlaying);
+        Touch("Brake", TouchPhase.Ended, 1);
+        Host.Run(0.1f);
+        Assert.False(Find("BrakeLight").activeSelf);
+        Assert.All(wheels, w => Assert.Equal(0, w.brakeTorque));
+    }
+
+    [Fact]
+    public void DrivingSetsDragGearsPitchAndWheelModels()
+    {
+        Play(1, steer: 3);
+        var car = Get<PlayerCar5>("Car");
+        var body = Get<Rigidbody>("Car");
+        Input.acceleration = new Vector3(0.1f, 0, 0);
+        Touch("Gas", TouchPhase.Began);
+        var gears = new System.Collections.Generic.List<int> { 0 };
+        for (int i = 0; i < 250; i++)
+        {
+            Host.Frame();
+            if ((int)Field(car, "CurrentGear") != gears[^1]) gears.Add((int)Field(car, "CurrentGear"));
+        }
+        Assert.True(body.velocity.z > 3);
+        float speed = (float)Field(car, "CarSpeed");
+        Assert.Equal(speed / 20, body.drag, 4);
+        Assert.Equal(1 + speed / 9.5f * 1.2f, Get<AudioSource>("EngineSound").pitch, 4);
+        // Low RPM picks the highest gear that keeps it above MinEngineRPM (2); the maximum picks the first below MaxEngineRPM (0).
+        Assert.Equal(new[] { 0, 2, 0 }, gears);
+        Assert.Equal(Wheel("WheelFL").transform.position, Find("ModelFL").transform.position);
+        Assert.Equal(10, Find("ModelFL").transform.eulerAngles.y, 2);
+    }
+
+    [Fact]
+    public void DamageCostsLivesAndReloads()
+    {
+        Play(1);
+        Hit("Wall");
+        Assert.False(Find("Life4").activeSelf);
+        Assert.True(Find("Life3").activeSelf);
+        Assert.True(Get<AudioSource>("CrashSound").isPlaying);
+        Hit("Wall");
+        Hit("Wall");
+        Assert.Empty(Logged(0.02f));
+        Hit("Wall");
+        Assert.Equal(new[] { "scene 1 Level 1" }, Logged(0.02f));
+        Assert.True(Find("Life4").activeSelf);
+
+        Play(25);
+        Assert.All(new[] { "Life1", "Life2", "Life3", "Life4" }, life => Assert.False(Find(life).activeSelf));
+        Hit("Wall");
+        Assert.Equal(new[] { "scene 25 Level 25" }, Logged(0.02f));
+    }
+
+    [Fact]
+    public void AlarmBlinksAndFinishOpensTheMenu()
+    {
+        Play(1);
+        Hit("AlarmCar");
+        Assert.True(Get<AudioSource>("Alarm").isPlaying);
+        Assert.True(Find("AlarmLights").activeSelf);
+        Assert.False(Find("Life4").activeSelf);
+        Host.Run(0.52f);
+        Assert.False(Find("AlarmLights").activeSelf);
+        Host.Run(0.5f);
+        Assert.True(Find("AlarmLights").activeSelf);
+
+        Touch("Gas", TouchPhase.Began);
+        Host.Run(1);
+        Hit("Finish");
+        Host.Run(0.5f);
+        Assert.Equal(Vector3.zero, Get<Rigidbody>("Car").velocity);
+        Assert.False(Find("Pedals").activeSelf);
+        Assert.False(Find("Joystick").activeSelf);
+        Assert.True(Find("LevelCompMenu").activeSelf);
+    }
+
+    [Fact]
+    public void JoystickSteersTheWayItIsPushed()
+    {
+        Play(1);
+        Touch("Thumb", TouchPhase.Began);
+        Host.Frame();
+        for (int i = 0; i < 5; i++)
+        {
+            Host.Touch(0, TouchPhase.Moved, Scenes.ScreenPoint(Find("Thumb")).Value - new Vector2(20, 0));
+            Host.Frame();
+        }
+        Host.Frame();
+        Assert.Equal(-30, Wheel("WheelFL").steerAngle, 3);
+        Assert.Equal(-30, Wheel("WheelFR").steerAngle, 3);
+        Host.Touch(0, TouchPhase.Moved, Scenes.ScreenPoint(Find("Thumb")).Value - new Vector2(-20, 0));
+        Host.Run(0.04f);
+        Assert.InRange(Wheel("WheelFL").steerAngle, -29, -20);
+        // SetThumbPos5 recentres the thumb when the joystick is shown again.
+        Find("Joystick").SetActive(false);
+        Find("Joystick").SetActive(true);
+        Assert.Equal(Vector3.zero, Find("Thumb").transform.localPosition);
+        Touch("Thumb", TouchPhase.Began);
+        Host.Frame();
+        Host.Touch(0, TouchPhase.Moved, Scenes.ScreenPoint(Find("Thumb")).Value - new Vector2(-20, 0));
+        Host.Run(0.04f);
+        Assert.True(Wheel("WheelFL").steerAngle > 0);
+        // A release off the thumb still recentres it.
+        Host.Touch(0, TouchPhase.Ended, new Vector2(400, 400));
+        Host.Run(0.04f);
+        Assert.Equal(0, Wheel("WheelFL").steerAngle);
+    }
+
+    [Fact]
+    public void SteerButtonsTurnWhileHeld()
+    {
+        Play(1, steer: 1);
+        Touch("Left", TouchPhase.Began);
+        Host.Run(0.2f);
+        Assert.InRange(Wheel("WheelFL").steerAngle, -29, -1);
+        Host.Run(1);
+        Assert.Equal(-30, Wheel("WheelFR").steerAngle, 3);
+        Touch("Left", TouchPhase.Ended);
+        Host.Run(0.1f);
+        Assert.Equal(0, Wheel("WheelFL").steerAngle);
+        Touch("Right", TouchPhase.Began);
+        Host.Run(0.2f);
+        Assert.True(Wheel("WheelFL").steerAngle > 0);
+        // Holding both buttons cancels out.
+        Touch("Left", TouchPhase.Began, 1);
+        Host.Run(0.1f);
+        float both = Wheel("WheelFL").steerAngle;
+        Host.Run(0.2f);
+        Assert.Equal(both, Wheel("WheelFL").steerAngle);
+    }
+
+    [Fact]
+    public void SteeringWheelTurnsAndSpringsBack()
+    {
+        Play(1, steer: 2);
+        var pivot = Scenes.ScreenPoint(Find("SteerWheel")).Value;
+        Vector2[] around = { new(pivot.x, pivot.y + 50), new(pivot.x + 50, pivot.y), new(pivot.x, pivot.y - 50), new(pivot.x - 50, pivot.y) };
+        Host.Touch(0, TouchPhase.Began, around[0]);
+        Host.Frame();
+        Host.Touch(0, TouchPhase.Moved, around[1]);
+        Host.Run(0.04f);
+        Assert.Equal(90 * 0.083f, Wheel("WheelFL").steerAngle, 3);
+        for (int i = 2; i < 7; i++)
+        {
+            Host.Touch(0, TouchPhase.Moved, around[i % 4]);
+            Host.Frame();
+        }
+        Host.Frame();
+        Assert.Equal(360 * 0.083f, Wheel("WheelFR").steerAngle, 3);
+        Host.Touch(0, TouchPhase.Ended, around[2]);
+        Host.Run(2);
+        Assert.Equal(0, Wheel("WheelFL").steerAngle);
+    }
+
+    [Fact]
+    public void TiltSteersWithinTheLimit()
+    {
+        Play(1, steer: 3);
+        Input.acceleration = new Vector3(0.1f, 0, 0);
+        Host.Frame();
+        Assert.Equal(10, Wheel("WheelFL").steerAngle, 3);
+        Input.acceleration = new Vector3(-0.5f, 0, 0);
+        Host.Frame();
+        Assert.Equal(-30, Wheel("WheelFR").steerAngle);
+    }
+
+    [Fact]
+    public void KeyboardCarDrivesOnTheAxes()
+    {
+        Play(1);
+        Host.SetAxis("Vertical", 1);
+        Host.SetAxis("Horizontal", -0.5f);
+        Host.Run(1);
+        Assert.All(Get<PlayerCarKB5>("KBCar").ColliderWheels, w => Assert.True(w.motorTorque > 0));
+        Assert.Equal(-15, Wheel("KBWheelFL").steerAngle);
+        Assert.Equal(-15, Wheel("KBWheelFR").steerAngle);
+        Assert.Equal(0, Wheel("KBWheelRL").steerAngle);
+        Assert.True(Find("KBCar").transform.position.z > 0);
+    }
+
+    [Fact]
+    public void FollowCameraOrbitsZoomsAndSwings()
+    {
+        Play(1);
+        var cam = Get<MainCam5>("MainCamera");
+        var camera = Find("MainCamera").transform;
+        Assert.True((camera.position - new Vector3(0, 4, -6.928f)).magnitude < 0.05f);
+        Host.Touch(0, TouchPhase.Began, new Vector2(400, 300));
+        Host.Frame();
+        Host.Touch(0, TouchPhase.Moved, new Vector2(450, 320));
+        Host.Frame();
+        Assert.Equal(15, (float)Field(cam, "x"), 3);
+        Assert.Equal(24, (float)Field(cam, "y"), 3);
+        Host.Touch(0, TouchPhase.Began, new Vector2(300, 240));
+        Host.Touch(1, TouchPhase.Began, new Vector2(500, 240));
+        Host.Frame();
+        Host.Touch(0, TouchPhase.Moved, new Vector2(250, 240));
+        Host.Touch(1, TouchPhase.Moved, new Vector2(550, 240));
+        Host.Frame();
+        Assert.Equal(-7.4f, ((Vector3)Field(cam, "dirvector")).z, 3);
+
+        Touch("Reverse", TouchPhase.Began);
+        Host.Run(1.5f);
+        Assert.True(((Vector3)Field(cam, "dirvector")).z > 0);
+        Touch("Reverse", TouchPhase.Ended);
+        Host.Frame();
+        Touch("Gas", TouchPhase.Began);
+        Host.Run(3);
+        Assert.True(((Vector3)Field(cam, "dirvector")).z < 0);
+        Assert.True(camera.position.z < Find("Car").transform.position.z);
+
+        cam.changetarget(Find("KBCar").transform, Get<Rigidbody>("KBCar"), 6, false);
+        Assert.Equal(new Vector3(0, 0, -6), (Vector3)Field(cam, "dirvector"));
+        Assert.Equal(16, (int)Field(cam, "MaxPinchZoomDist"));
+    }
+
     [Fact]
     public void TimerShowsMinutesAndSeconds()
     {
