@@ -245,10 +245,11 @@ public static class Scenes
             menu.AllMenuObjects[i] = Button(home[i], 4, -6 + 4 * i, 2);
             menu.AllMenuObjects[4 + i] = Button("Back" + (i + 1), i, -7, 4);
         }
-        menu.AllMenuObjects[8] = Button("Quit", 4, 6, -3);
-        menu.AllMenuObjects[9] = Button("Rate", 4, -6, -3);
-        menu.AllMenuObjects[10] = Button("Facebook", 4, -2, -3);
-        menu.AllMenuObjects[11] = Button("Twitter", 4, 2, -3);
+        // Above the social buttons that asim7menubutt draws along the bottom of the screen.
+        menu.AllMenuObjects[8] = Button("Quit", 4, 6, -1);
+        menu.AllMenuObjects[9] = Button("Rate", 4, -6, -1);
+        menu.AllMenuObjects[10] = Button("Facebook", 4, -2, -1);
+        menu.AllMenuObjects[11] = Button("Twitter", 4, 2, -1);
         for (int level = 1; level <= 29; level++)
         {
             int slot = (level - 1) % 12;

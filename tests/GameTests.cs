@@ -321,4 +321,247 @@ public class GameTests
         Play(1, 2.02f);
         Assert.Equal("00 : 02", Get<TextMesh>("Timer").text);
     }
+
+    [Fact]
+    public void LevelTimeStopsWhenTheMenuOpens()
+    {
+        Play(1, 2.02f);
+        var pause = Get<PauseMenuButton5>("PauseButton");
+        Assert.Equal(0, pause.Minutes);
+        Assert.Equal(2.02f, pause.Seconds, 2);
+        Host.Run(60);
+        Assert.Equal(1, pause.Minutes);
+        Assert.Equal(2.02f, pause.Seconds, 2);
+        Hit("Finish");
+        Host.Run(1);
+        Assert.Equal(2.02f, pause.Seconds, 2);
+    }
+
+    [Fact]
+    public void HazardLightsBlinkAndEndOff()
+    {
+        Play(1);
+        Hit("HazardCar");
+        Assert.True(Find("Indicators").activeSelf);
+        Assert.True(Get<AudioSource>("HazardCar").isPlaying);
+        Host.Run(0.52f);
+        Assert.False(Find("Indicators").activeSelf);
+        Host.Run(0.5f);
+        Assert.True(Find("Indicators").activeSelf);
+        Host.Run(4);
+        Assert.False(Find("Indicators").activeSelf);
+    }
+
+    [Fact]
+    public void MiniMapFollowsTheCar()
+    {
+        Play(1);
+        Touch("Gas", TouchPhase.Began);
+        Host.Run(1);
+        Assert.True(Find("Car").transform.position.z > 0);
+        Assert.Equal(Find("Car").transform.position, Find("MiniMap").transform.position);
+        Assert.Equal(Find("Car").transform.forward, Find("MiniMap").transform.forward);
+    }
+
+    [Fact]
+    public void PedalPicturesFitTheScreen()
+    {
+        foreach (var (width, height, size, gas, reverse, brake) in new[] {
+            (480, 320, 100, (410, 100), (330, 20), (410, 20)),
+            (1920, 1080, 360, (1670, 300), (1420, 40), (1670, 40)) })
+        {
+            Host.Reset();
+            (Screen.width, Screen.height) = (width, height);
+            Host.Load(1);
+            Host.Frame();
+            Assert.Equal(new Rect(gas.Item1, gas.Item2, size, size), Get<GUITexture>("GasPicture").pixelInset);
+            Assert.Equal(new Rect(reverse.Item1, reverse.Item2, size, size), Get<GUITexture>("ReversePicture").pixelInset);
+            Assert.Equal(new Rect(brake.Item1, brake.Item2, size, size), Get<GUITexture>("BrakePicture").pixelInset);
+        }
+    }
+
+    /// <summary>Finishes the level as if it took the given seconds.</summary>
+    static void Finish(int seconds)
+    {
+        var pause = Get<PauseMenuButton5>("PauseButton");
+        (pause.Minutes, pause.Seconds) = (seconds / 60, seconds % 60);
+        Hit("Finish");
+    }
+
+    [Fact]
+    public void StarsFollowTheTimeBands()
+    {
+        foreach (var (seconds, stars) in new[] { (30, 3), (45, 2), (51, 1) })
+        {
+            Play(5);
+            Finish(seconds);
+            Assert.True(Find("Star" + stars).activeSelf);
+            Assert.Equal(stars, PlayerPrefs.GetInt("Level 5"));
+        }
+        // A stored three stars is kept after a slower finish.
+        Host.Load(5);
+        Host.Run(0.1f);
+        PlayerPrefs.SetInt("Level 5", 3);
+        Finish(51);
+        Assert.True(Find("Star1").activeSelf);
+        Assert.Equal(3, PlayerPrefs.GetInt("Level 5"));
+    }
+
+    [Fact]
+    public void LevelCompleteCountsProgressOnceAndUnlocks()
+    {
+        Play(13);
+        Finish(10);
+        Assert.Equal(1, PlayerPrefs.GetInt("Mode2Prog"));
+        Host.Load(13);
+        Host.Run(0.1f);
+        Finish(10);
+        Assert.Equal(1, PlayerPrefs.GetInt("Mode2Prog"));
+        Assert.False(PlayerPrefs.HasKey("Level 14"));
+        Tap("Next");
+        Assert.True(Find("AdsMenu").activeSelf);
+        Assert.Empty(Logged(0.5f));
+
+        Play(11);
+        Finish(10);
+        Assert.Equal(0, PlayerPrefs.GetInt("Level 12", -1));
+        Touch("Next", TouchPhase.Began);
+        Assert.Equal(new[] { "scene 12 Level 12" }, Logged(0.3f));
+        Finish(10);
+        Touch("Replay", TouchPhase.Began);
+        Assert.Equal(new[] { "scene 12 Level 12" }, Logged(0.3f));
+        Finish(10);
+        Touch("Home", TouchPhase.Began);
+        Assert.Equal(new[] { "scene 0 Menu" }, Logged(0.3f));
+
+        Play(29);
+        Finish(10);
+        Touch("Next", TouchPhase.Began);
+        Assert.Equal(new[] { "scene 0 Menu" }, Logged(0.3f));
+    }
+
+    [Fact]
+    public void AdPopupInALevel()
+    {
+        Play(12);
+        Finish(10);
+        Tap("Next");
+        Host.Online = false;
+        Tap("WatchAds");
+        Assert.True(Find("Error").activeSelf);
+        Assert.False(Find("Loading").activeSelf);
+        Tap("CloseAds");
+        Assert.True(Find("AdsMenu").activeSelf);
+        Tap("ErrorClose");
+        Assert.False(Find("Error").activeSelf);
+
+        Host.Online = true;
+        foreach (var ending in new[] { UnityEngine.Advertisements.ShowResult.Skipped, UnityEngine.Advertisements.ShowResult.Failed })
+        {
+            Host.AdResult = ending;
+            Tap("WatchAds");
+            Assert.True(Find("Error").activeSelf);
+            Assert.False(PlayerPrefs.HasKey("Level 13"));
+            Tap("ErrorClose");
+        }
+        Host.AdResult = UnityEngine.Advertisements.ShowResult.Finished;
+        Tap("WatchAds");
+        Assert.True(UnityEngine.Advertisements.Advertisement.isInitialized);
+        Assert.False(Find("AdsMenu").activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("Level 13", -1));
+        Touch("Next", TouchPhase.Began);
+        Assert.Equal(new[] { "scene 13 Level 13" }, Logged(0.3f));
+    }
+
+    [Fact]
+    public void MenuButtonsMoveTheCameraQuitAndOpenLinks()
+    {
+        Play(0, 0.1f);
+        Touch("ToMode1", TouchPhase.Began);
+        Host.Frame();
+        Touch("Quit", TouchPhase.Began);
+        Assert.Equal(new string[0], Logged(2.5f));
+        Assert.Equal(Find("Mode 1").transform.position, Find("MainCamera").transform.position);
+        Tap("Back1");
+        Host.Run(2.5f);
+        Assert.Equal(Find("Home").transform.position, Find("MainCamera").transform.position);
+        foreach (var button in new[] { "Rate", "Facebook", "Twitter", "Quit" }) Tap(button);
+        Assert.Equal(new[] { "url https://play.google.com/", "url https://www.facebook.com/", "url https://twitter.com/", "quit" },
+            Host.Log.Select(line => line == "quit" ? line : line[..(line.IndexOf(".com/") + 5)]));
+    }
+
+    [Fact]
+    public void LevelButtonsShowStarsLocksAndAds()
+    {
+        Host.Reset();
+        PlayerPrefs.SetInt("Level 1", 3);
+        PlayerPrefs.SetInt("Mode2Prog", 1);
+        Host.Load(0);
+        Host.Frame();
+        Assert.True(Find("Level 1 Stars3").activeSelf);
+        Assert.False(Find("Level 1 Lock").activeSelf);
+        Assert.True(Find("Level 2 Lock").activeSelf);
+        Assert.True(Find("Level 13 Stars0").activeSelf);
+        Assert.True(Find("Level 14 Ad").activeSelf);
+        Assert.False(Find("Level 14 Lock").activeSelf);
+        Assert.True(Find("Level 15 Lock").activeSelf);
+
+        Tap("ToMode2");
+        Host.Run(4.5f);
+        Tap("Level 15");
+        Assert.False(Find("AdsMenu").activeSelf);
+        Tap("Level 14");
+        Assert.True(Find("AdsMenu").activeSelf);
+        Tap("WatchAds");
+        Assert.False(Find("AdsMenu").activeSelf);
+        Assert.False(Find("Level 14 Ad").activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("Level 14", -1));
+        Touch("Level 14", TouchPhase.Began);
+        Assert.Equal(new[] { "scene 14 Level 14" }, Logged(0.3f));
+    }
+
+    [Fact]
+    public void SettingsChooseSteeringAndMute()
+    {
+        Play(0, 0.1f);
+        Tap("ToSettings");
+        Host.Run(2.5f);
+        Tap("Steer2");
+        Assert.True(Find("Tick2").activeSelf);
+        Assert.False(Find("Tick0").activeSelf);
+        Assert.Equal(2, PlayerPrefs.GetInt("SteerID"));
+        Tap("Mute");
+        Assert.Equal(0, AudioListener.volume);
+        Assert.True(Find("Tick4").activeSelf);
+        Tap("Mute");
+        Assert.Equal(1, AudioListener.volume);
+        Assert.False(Find("Tick4").activeSelf);
+    }
+
+    [Fact]
+    public void MenuStartsTheAdsOnlyWhenOnline()
+    {
+        Play(0, 0.1f);
+        Assert.True(UnityEngine.Advertisements.Advertisement.isInitialized);
+        Host.Reset();
+        Host.Online = false;
+        Host.Load(0);
+        Host.Run(0.1f);
+        Assert.False(UnityEngine.Advertisements.Advertisement.isInitialized);
+    }
+
+    [Fact]
+    public void SocialButtonsFitTheScreen()
+    {
+        Host.Reset();
+        (Screen.width, Screen.height) = (1920, 1080);
+        Host.Load(0);
+        Host.Touch(0, TouchPhase.Began, new Vector2(1680, 90));
+        Assert.Equal(new[] { "url http://www.facebook.com/pages/SampleStudio/100000000000000" }, Logged(0.02f));
+        Assert.True(Get<AudioSource>("Social").isPlaying);
+        (Screen.width, Screen.height) = (800, 450);
+        Host.Load(0);
+        Host.Touch(0, TouchPhase.Began, new Vector2(615, 65));
+        Assert.Empty(Logged(0.02f));
+    }
 }
