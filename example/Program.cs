@@ -11,14 +11,27 @@ public static class Program
     public static void Main(string[] args)
     {
         Scenes.Register();
-        Host.Load(args.Length == 0 || args[0] == "menu" ? 0 : int.Parse(args[0]));
+        int scene = args.Length == 0 || args[0] == "menu" ? 0 : int.TryParse(args[0], out var level) && level >= 1 && level <= 29 ? level : -1;
+        if (scene < 0)
+        {
+            Console.WriteLine("usage: dotnet run --project example -- [menu | N], N from 1 to 29");
+            Environment.Exit(1);
+        }
+        Host.Load(scene);
         PrintLog();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith('#')) continue;
-            Console.WriteLine(Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)));
+            try
+            {
+                Console.WriteLine(Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)));
+            }
+            catch (FormatException)
+            {
+                Console.WriteLine("not a number in: " + line);
+            }
             PrintLog();
         }
     }
@@ -50,31 +63,31 @@ public static class Program
                 }
                 Host.Touch(int.Parse(words[1]), phase, point);
                 return $"touch {words[1]} {phase} at {point}";
-            case "tilt":
+            case "tilt" when words.Length == 2:
                 Input.acceleration = new Vector3(Number(words[1]), 0, 0);
                 return "tilt " + words[1];
-            case "axis":
+            case "axis" when words.Length == 3:
                 Host.SetAxis(words[1], Number(words[2]));
                 return $"axis {words[1]} {words[2]}";
-            case "screen":
+            case "screen" when words.Length == 3:
                 Screen.width = int.Parse(words[1]);
                 Screen.height = int.Parse(words[2]);
                 return $"screen {Screen.width} x {Screen.height}";
-            case "online":
+            case "online" when words.Length == 2 && words[1] is "yes" or "no":
                 Host.Online = words[1] == "yes";
                 return "online " + words[1];
-            case "ad" when Enum.TryParse<UnityEngine.Advertisements.ShowResult>(words[1], true, out var result):
+            case "ad" when words.Length == 2 && Enum.TryParse<UnityEngine.Advertisements.ShowResult>(words[1], true, out var result):
                 Host.AdResult = result;
                 return "ad " + result;
-            case "hit":
+            case "hit" when words.Length > 1:
                 var other = Host.Find(rest(1));
                 if (!other) return "no object named " + rest(1);
                 Host.Collide(Host.Find("Car"), other);
                 return "hit " + other.name;
-            case "wait":
+            case "wait" when words.Length == 2:
                 Host.Run(Number(words[1]));
                 return "waited " + words[1] + " s";
-            case "show":
+            case "show" when words.Length > 1:
                 var shown = Host.Find(rest(1));
                 return shown ? Show(shown) : "no object named " + rest(1);
             case "prefs":

@@ -8,7 +8,7 @@ namespace UnityEngine
     /// <summary>Orthographic: a screen pixel maps to the point in front of the camera, the ray going along its forward.</summary>
     public class Camera : Component
     {
-        public float orthographicSize = 5;
+        internal float orthographicSize = 5;
         float PixelSize => 2 * orthographicSize / Screen.height;
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => transform.position

@@ -62,8 +62,8 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
-        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        internal float x, y, z, w;
+        internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         internal static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
         /// <summary>Degrees about z, then x, then y, as Unity orders them.</summary>

@@ -77,7 +77,7 @@ namespace UnityEngine
         Transform parentTransform;
         internal readonly List<Transform> children = new();
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
+        internal Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
         public Transform parent
