@@ -238,6 +238,7 @@ public static class Scenes
         }
 
         menu.AllMenuObjects = new Collider[41];
+        // The ad signs are indexed by menu index; only level buttons (12 and up) ever show one.
         menu.AdsLogos = new GameObject[41];
         string[] home = { "ToMode1", "ToMode2", "ToMode3", "ToSettings" };
         for (int i = 0; i < 4; i++)
@@ -257,7 +258,8 @@ public static class Scenes
             menu.AllMenuObjects[11 + level] = button;
             for (int stars = 0; stars < 4; stars++) Make($"Level {level} Stars{stars}", button.transform, 0, 0, 0, false);
             Make($"Level {level} Lock", button.transform, 0, 0, 0);
-            menu.AdsLogos[11 + level] = Make($"Level {level} Ad", button.transform, 0, 0, 0, false);
+            var place = button.transform.position;
+            menu.AdsLogos[11 + level] = Make($"Level {level} Ad", null, place.x, place.y, place.z, false);
         }
 
         menu.SettingMenuColliders = new Collider[5];
