@@ -155,7 +155,7 @@ namespace UnityEngine
 
         static void Call(Component component, string message, params object[] args)
         {
-            if (!component.gameObject.activeInHierarchy || !objects.Contains(component.gameObject)) return;
+            if (!component.gameObject.activeInHierarchy) return;
             Due(component);
             Send(component, message, args);
         }
