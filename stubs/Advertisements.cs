@@ -1,4 +1,4 @@
-// Stand-in for the Unity Ads service: no ad is fetched or shown. Initialize marks it ready, and Show
+// Stand-in for the Unity Ads service: no ad is fetched or shown. Initialize marks it ready and logs it, and Show
 // ends the ad at once the way the host set in Host.AdResult (Finished unless set otherwise).
 // Not Unity's code: written from the scripts' calls.
 using System;
@@ -15,7 +15,11 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static bool isInitialized { get; internal set; }
-        public static void Initialize(string gameId, bool testMode) => isInitialized = true;
+        public static void Initialize(string gameId, bool testMode)
+        {
+            isInitialized = true;
+            Host.Log.Add("ads " + gameId + (testMode ? " test" : ""));
+        }
         public static bool IsReady() => isInitialized;
         public static void Show(string placementId, ShowOptions showOptions) => showOptions.resultCallback(Host.AdResult);
     }

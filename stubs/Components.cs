@@ -90,7 +90,12 @@ namespace UnityEngine
 
     public static class AudioListener
     {
-        public static float volume = 1;
+        static float level = 1;
+        public static float volume
+        {
+            get => level;
+            set { level = value; Host.Log.Add("volume " + value); }
+        }
     }
 
     public class ParticleSystem : Component

@@ -40,12 +40,12 @@ public class GameTests
     /// <summary>The player's car collides with the named object.</summary>
     static void Hit(string name) => Host.Collide(Find("Car"), Find(name));
 
-    /// <summary>Replaces the log with what the next seconds of frames add to it.</summary>
+    /// <summary>What the next seconds of frames add to the log, but for the ads service starting.</summary>
     static System.Collections.Generic.List<string> Logged(float seconds)
     {
         Host.Log.Clear();
         Host.Run(seconds);
-        return Host.Log;
+        return Host.Log.Where(line => !line.StartsWith("ads ")).ToList();
     }
 
     [Fact]
