@@ -102,7 +102,7 @@ public class MainCam5 : MonoBehaviour
 				Touch touch2 = Input.GetTouch(1);
 				this.curDist = Vector2.Distance(touch1.position, touch2.position);
 				// Spreading fingers moves z toward zero, bringing the camera closer; behind the
-				// target z stays within -Max..-Min.
+				// target z stays within -Max..-Min, in front within Min..Max.
 				if (this.dirvector.z < 0f)
 				{
 					if (this.curDist > this.prevDist)
@@ -125,6 +125,7 @@ public class MainCam5 : MonoBehaviour
 					{
 						this.dirvector.z = this.dirvector.z + Time.deltaTime * 15f;
 					}
+					this.dirvector.z = Mathf.Clamp(this.dirvector.z, (float)this.MinPinchZoomDist, (float)this.MaxPinchZoomDist);
 				}
 				this.prevDist = this.curDist;
 			}

@@ -303,6 +303,17 @@ public class GameTests
         Touch("Reverse", TouchPhase.Began);
         Host.Run(1.5f);
         Assert.True(((Vector3)Field(cam, "dirvector")).z > 0);
+        // In front of the car too, spreading fingers stops at the nearest distance.
+        Host.Touch(1, TouchPhase.Began, new Vector2(300, 240));
+        Host.Touch(2, TouchPhase.Began, new Vector2(500, 240));
+        for (int i = 1; i <= 25; i++)
+        {
+            Host.Frame();
+            Host.Touch(1, TouchPhase.Moved, new Vector2(300 - 5 * i, 240));
+            Host.Touch(2, TouchPhase.Moved, new Vector2(500 + 5 * i, 240));
+        }
+        Host.Frame();
+        Assert.Equal(4, ((Vector3)Field(cam, "dirvector")).z);
         Touch("Reverse", TouchPhase.Ended);
         Host.Frame();
         Touch("Gas", TouchPhase.Began);
