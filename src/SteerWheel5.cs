@@ -12,7 +12,7 @@ public class SteerWheel5 : MonoBehaviour
     float angle;
     float angle1;
     float angle2;
-    int finalangle;
+    float finalangle;
     Vector2 touchpos;
     Vector2 dir;
     bool returning;
@@ -68,7 +68,7 @@ public class SteerWheel5 : MonoBehaviour
                     // not jump a whole turn.
                     if(!(angle2 <= 180.0f)) angle2 -= 360.0f;
                     if(!(angle2 >= -180.0f)) angle2 += 360.0f;
-                    finalangle = (int)(finalangle + angle2);
+                    finalangle = finalangle + angle2;
                     
                     angle1 = angle;
                     

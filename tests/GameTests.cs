@@ -251,6 +251,16 @@ public class GameTests
         Host.Touch(0, TouchPhase.Ended, around[2]);
         Host.Run(2);
         Assert.Equal(0, Wheel("WheelFL").steerAngle);
+        // A slow drag, half a degree a frame, turns it as far as a quick one.
+        Host.Touch(0, TouchPhase.Began, around[0]);
+        for (int i = 1; i <= 20; i++)
+        {
+            Host.Frame();
+            float turned = i * 0.5f * MathF.PI / 180;
+            Host.Touch(0, TouchPhase.Moved, new(pivot.x + 50 * MathF.Sin(turned), pivot.y + 50 * MathF.Cos(turned)));
+        }
+        Host.Run(0.04f);
+        Assert.Equal(10 * 0.083f, Wheel("WheelFL").steerAngle, 3);
     }
 
     [Fact]
