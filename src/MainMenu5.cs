@@ -278,8 +278,9 @@ public class MainMenu5 : MonoBehaviour
 
 	private void InitializeTheAds()
 	{
-		// The second argument enables Unity Ads test mode.
-		Advertisement.Initialize(this.AndroidGameID, true);
+		// The game ID of the platform it runs on; the second argument enables Unity Ads test mode
+		// in development builds.
+		Advertisement.Initialize(Application.platform == RuntimePlatform.IPhonePlayer ? this.IOSGameID : this.AndroidGameID, Debug.isDebugBuild);
 	}
 
 	public virtual void Main()

@@ -89,10 +89,17 @@ public class ShowAdsMenu5 : MonoBehaviour
     }
     IEnumerator SetupToShowAds ()
     {
-        // Checks every frame and has no time limit, so the loading sign stays until an ad is
-        // ready.
+        // Checks every frame; with no ad ready after 10 seconds it shows the error box.
+        float waited = 0;
         while (!Advertisement.isInitialized || !Advertisement.IsReady() )
         {
+            waited += Time.deltaTime;
+            if (waited >= 10)
+            {
+                ErrorMsgSign.SetActive(true);
+                LoadingSign.SetActive(false);
+                yield break;
+            }
             yield return null;
         }
         ShowAds();
@@ -135,8 +142,8 @@ public class ShowAdsMenu5 : MonoBehaviour
     }
     void InitializeTheAds()
     {
-        // Always uses the Android ID with the test-mode flag set to true.
-        Advertisement.Initialize (AndroidGameID, true);
+        // The game ID of the platform it runs on; test ads only in development builds.
+        Advertisement.Initialize (Application.platform == RuntimePlatform.IPhonePlayer ? IOSGameID : AndroidGameID, Debug.isDebugBuild);
         StartCoroutine(SetupToShowAds());
     }
     public virtual void Main() {}

@@ -1,5 +1,5 @@
-// Stand-in for the Unity Ads service: no ad is fetched or shown. Initialize marks it ready and logs it, and Show
-// ends the ad at once the way the host set in Host.AdResult (Finished unless set otherwise).
+// Stand-in for the Unity Ads service: no ad is fetched or shown. Initialize marks it ready (unless the host set
+// Host.AdAvailable false) and logs it, and Show ends the ad at once the way the host set in Host.AdResult (Finished unless set otherwise).
 // Not Unity's code: written from the scripts' calls.
 using System;
 
@@ -20,7 +20,7 @@ namespace UnityEngine.Advertisements
             isInitialized = true;
             Host.Log.Add("ads " + gameId + (testMode ? " test" : ""));
         }
-        public static bool IsReady() => isInitialized;
+        public static bool IsReady() => isInitialized && Host.AdAvailable;
         public static void Show(string placementId, ShowOptions showOptions) => showOptions.resultCallback(Host.AdResult);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: time, input, screen, raycasts, GUI buttons, saved preferences,
-// the application, web requests and coroutine waits. Not Unity's code: written from the scripts'
+// the application and its build, web requests and coroutine waits. Not Unity's code: written from the scripts'
 // calls. The device's side (touches, tilt, axes, screen size, network) is set by Host.
 using System;
 using System.Collections.Generic;
@@ -84,11 +84,20 @@ namespace UnityEngine
         public static void Save() { }
     }
 
-    /// <summary>Opens and quits nothing: the host reads what was asked in Host.Log.</summary>
+    public enum RuntimePlatform { Android, IPhonePlayer }
+
+    /// <summary>Opens and quits nothing: the host reads what was asked in Host.Log. It runs as the host sets platform.</summary>
     public static class Application
     {
+        public static RuntimePlatform platform = RuntimePlatform.Android;
         public static void OpenURL(string url) => Host.Log.Add("url " + url);
         public static void Quit() => Host.Log.Add("quit");
+    }
+
+    /// <summary>A development build unless the host says otherwise.</summary>
+    public static class Debug
+    {
+        public static bool isDebugBuild = true;
     }
 
     /// <summary>Makes no request: it fails while the host has set the network down.</summary>

@@ -17,6 +17,7 @@ namespace UnityEngine
         public static readonly List<string> Log = new();
         public static bool Online = true;
         public static ShowResult AdResult = ShowResult.Finished;
+        public static bool AdAvailable = true;
 
         internal static readonly List<GameObject> objects = new();
         internal static bool live;
@@ -104,12 +105,15 @@ namespace UnityEngine
             if (sceneToLoad >= 0) Load(sceneToLoad);
         }
 
-        /// <summary>Clears what a process keeps between scenes: preferences, ads, volume, the device's input and the log.</summary>
+        /// <summary>Clears what a process keeps between scenes: preferences, ads, volume, the device and its input, the build and the log.</summary>
         public static void Reset()
         {
             PlayerPrefs.values.Clear();
             Advertisement.isInitialized = false;
             AdResult = ShowResult.Finished;
+            AdAvailable = true;
+            Application.platform = RuntimePlatform.Android;
+            Debug.isDebugBuild = true;
             AudioListener.volume = 1;
             Online = true;
             Input.axes.Clear();

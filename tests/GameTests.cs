@@ -476,7 +476,20 @@ public class GameTests
         Tap("ErrorClose");
         Assert.False(Find("Error").activeSelf);
 
+        // A release build on iOS starts the ads with the iOS game ID, out of test mode; with no
+        // ad ready, the loading sign gives way to the error box.
         Host.Online = true;
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Debug.isDebugBuild = false;
+        Host.AdAvailable = false;
+        Tap("WatchAds");
+        Assert.Equal("ads YOUR_IOS_GAME_ID", Host.Log[^1]);
+        Assert.True(Find("Loading").activeSelf);
+        Host.Run(10);
+        Assert.True(Find("Error").activeSelf);
+        Assert.False(Find("Loading").activeSelf);
+        Tap("ErrorClose");
+        Host.AdAvailable = true;
         foreach (var ending in new[] { UnityEngine.Advertisements.ShowResult.Skipped, UnityEngine.Advertisements.ShowResult.Failed })
         {
             Host.AdResult = ending;
@@ -569,6 +582,12 @@ public class GameTests
         Host.Load(0);
         Host.Run(0.1f);
         Assert.False(UnityEngine.Advertisements.Advertisement.isInitialized);
+        Host.Reset();
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Debug.isDebugBuild = false;
+        Host.Load(0);
+        Host.Run(0.1f);
+        Assert.Equal("ads YOUR_IOS_GAME_ID", Host.Log[^1]);
     }
 
     [Fact]
