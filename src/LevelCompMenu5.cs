@@ -40,37 +40,32 @@ public class LevelCompMenu5 : MonoBehaviour
 
 	private string NextLevName;
 
-	public LevelCompMenu5()
-	{
-	}
-
 	public virtual void OnEnable()
 	{
-		LevelCompMenu5 levelCompMenu5 = this;
 		this.CurrLevel = SceneManager.GetActiveScene().buildIndex;
 		this.CurrLevName = SceneManager.GetActiveScene().name;
 		// Build indices 13–24 feed Mode2Prog, 25–29 Mode3Prog. A key of 0 or absent means first
 		// completion, so this must run before GivePerformanceStars stores 1–3.
 		if (this.CurrLevel > 12 && this.CurrLevel < 25)
 		{
-			int num = PlayerPrefs.GetInt("Mode2Prog", 0);
+			int mode2Progress = PlayerPrefs.GetInt("Mode2Prog", 0);
 			if (PlayerPrefs.GetInt(this.CurrLevName) == 0)
 			{
-				num++;
+				mode2Progress++;
 			}
-			PlayerPrefs.SetInt("Mode2Prog", num);
+			PlayerPrefs.SetInt("Mode2Prog", mode2Progress);
 		}
 		else if (this.CurrLevel > 24 && this.CurrLevel < 30)
 		{
-			int num1 = PlayerPrefs.GetInt("Mode3Prog", 0);
+			int mode3Progress = PlayerPrefs.GetInt("Mode3Prog", 0);
 			if (PlayerPrefs.GetInt(this.CurrLevName) == 0)
 			{
-				num1++;
+				mode3Progress++;
 			}
-			PlayerPrefs.SetInt("Mode3Prog", num1);
+			PlayerPrefs.SetInt("Mode3Prog", mode3Progress);
 		}
 		this.NextLevInt = this.CurrLevel + 1;
-		this.NextLevName = String.Concat("Level ", this.NextLevInt);
+		this.NextLevName = "Level " + this.NextLevInt;
 		// Levels up to 12 unlock freely; later ones not yet unlocked need an ad first.
 		if (this.NextLevInt <= 12)
 		{
@@ -83,12 +78,11 @@ public class LevelCompMenu5 : MonoBehaviour
 		{
 			this.NeedToWatchAdd = true;
 		}
-		levelCompMenu5.GivePerformanceStars();
+		this.GivePerformanceStars();
 	}
 
 	public virtual void Update()
 	{
-		LevelCompMenu5 levelCompMenu5 = this;
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			Touch touch = Input.GetTouch(i);
@@ -100,11 +94,11 @@ public class LevelCompMenu5 : MonoBehaviour
 				{
 					if (this.LastLevel)
 					{
-						this.StartCoroutine(levelCompMenu5.LoadingNew(this.NextLevButtAnimation, 0));
+						this.StartCoroutine(this.LoadingNew(this.NextLevButtAnimation, 0));
 					}
 					else if (!this.NeedToWatchAdd)
 					{
-						this.StartCoroutine(levelCompMenu5.LoadingNew(this.NextLevButtAnimation, this.NextLevInt));
+						this.StartCoroutine(this.LoadingNew(this.NextLevButtAnimation, this.NextLevInt));
 					}
 					else
 					{
@@ -113,11 +107,11 @@ public class LevelCompMenu5 : MonoBehaviour
 				}
 				else if (raycastHit.collider == this.HomeButtColl)
 				{
-					this.StartCoroutine(levelCompMenu5.LoadingNew(this.HomeButtAnimation, 0));
+					this.StartCoroutine(this.LoadingNew(this.HomeButtAnimation, 0));
 				}
 				else if (raycastHit.collider == this.ReplayButtColl)
 				{
-					this.StartCoroutine(levelCompMenu5.LoadingNew(this.ReplayButtAnimation, this.CurrLevel));
+					this.StartCoroutine(this.LoadingNew(this.ReplayButtAnimation, this.CurrLevel));
 				}
 			}
 		}
@@ -137,70 +131,61 @@ public class LevelCompMenu5 : MonoBehaviour
 	private void GivePerformanceStars()
 	{
 		this.PauseMenuButtScript.OtherMenuActive = true;
-		int num = (int)(this.PauseMenuButtScript.Minutes * 60 + this.PauseMenuButtScript.Seconds);
-		int num1 = 0;
+		int levelTime = (int)(this.PauseMenuButtScript.Minutes * 60 + this.PauseMenuButtScript.Seconds);
+		int stars = 0;
 		// Time is Minutes*60+Seconds. Up to 12: 3 stars at ≤30 s, 2 at 31–50, 1 above; to 24:
 		// 40/60; later: 120/180. 45 s at build index 5 gives 2.
 		if (this.CurrLevel <= 12)
 		{
-			if (num <= 30)
+			if (levelTime <= 30)
 			{
-				num1 = 3;
+				stars = 3;
 			}
-			else if (num <= 30 || num > 50)
+			else if (levelTime <= 50)
 			{
-				if (num > 50)
-				{
-					num1 = 1;
-				}
+				stars = 2;
 			}
 			else
 			{
-				num1 = 2;
+				stars = 1;
 			}
 		}
 		else if (this.CurrLevel > 12 && this.CurrLevel <= 24)
 		{
-			if (num <= 40)
+			if (levelTime <= 40)
 			{
-				num1 = 3;
+				stars = 3;
 			}
-			else if (num <= 40 || num > 60)
+			else if (levelTime <= 60)
 			{
-				if (num > 60)
-				{
-					num1 = 1;
-				}
+				stars = 2;
 			}
 			else
 			{
-				num1 = 2;
+				stars = 1;
 			}
 		}
 		else if (this.CurrLevel > 24)
 		{
-			if (num <= 120)
+			if (levelTime <= 120)
 			{
-				num1 = 3;
+				stars = 3;
 			}
-			else if (num <= 120 || num > 180)
+			else if (levelTime <= 180)
 			{
-				if (num > 180)
-				{
-					num1 = 1;
-				}
+				stars = 2;
 			}
 			else
 			{
-				num1 = 2;
+				stars = 1;
 			}
 		}
 		// Every branch sets 1–3, so the index is always 0–2.
-		this.AllStars[num1 - 1].SetActive(true);
+		this.AllStars[stars - 1].SetActive(true);
 		// A stored 3 is kept; otherwise the new score replaces the old, even if lower.
 		if (PlayerPrefs.GetInt(this.CurrLevName, 0) != 3)
 		{
-			PlayerPrefs.SetInt(this.CurrLevName, num1);
+			PlayerPrefs.SetInt(this.CurrLevName, stars);
 		}
 		PlayerPrefs.Save();
 	}
