@@ -18,7 +18,7 @@ public class MainMenu5 : MonoBehaviour
 
 	public GameObject LoadLevelSign;
 
-	public float MovingSpeed;
+	public float MovingSpeed = 10f;
 
 	public Camera MainCam;
 
@@ -26,7 +26,7 @@ public class MainMenu5 : MonoBehaviour
 
 	public GameObject FadeInObject;
 
-	private bool TouchEnabled;
+	private bool TouchEnabled = true;
 
 	public Collider[] SettingMenuColliders;
 
@@ -34,9 +34,9 @@ public class MainMenu5 : MonoBehaviour
 
 	private int ActiveSteer;
 
-	private string AndroidGameID;
+	private string AndroidGameID = "YOUR_ANDROID_GAME_ID";
 
-	private string IOSGameID;
+	private string IOSGameID = "YOUR_IOS_GAME_ID";
 
 	public GameObject ShowAdsMenu;
 
@@ -54,18 +54,9 @@ public class MainMenu5 : MonoBehaviour
 
 	private string LevelToUnlockName;
 
-	public MainMenu5()
-	{
-		this.MovingSpeed = 10f;
-		this.TouchEnabled = true;
-		this.AndroidGameID = "YOUR_ANDROID_GAME_ID";
-		this.IOSGameID = "YOUR_IOS_GAME_ID";
-	}
-
 	public virtual void Start()
 	{
-		MainMenu5 mainMenu5 = this;
-		this.StartCoroutine(mainMenu5.CheckConnectivity());
+		this.StartCoroutine(this.CheckConnectivity());
 	}
 
 	public virtual void OnEnable()
@@ -131,38 +122,38 @@ public class MainMenu5 : MonoBehaviour
 			RaycastHit raycastHit = new RaycastHit();
 			if (Physics.Raycast(ray, out raycastHit, 10f) && touch.phase == TouchPhase.Began)
 			{
-				for (int num = 0; num < this.AllMenuObjects.Length; num++)
+				for (int menuIndex = 0; menuIndex < this.AllMenuObjects.Length; menuIndex++)
 				{
 					// Indices 0–4 are also checked against the settings colliders, which take
 					// precedence.
-					if (num <= 4 && raycastHit.collider == this.SettingMenuColliders[num])
+					if (menuIndex <= 4 && raycastHit.collider == this.SettingMenuColliders[menuIndex])
 					{
-						this.DoWork(num);
+						this.DoWork(menuIndex);
 						break;
 					}
-					if (raycastHit.collider == this.AllMenuObjects[num])
+					if (raycastHit.collider == this.AllMenuObjects[menuIndex])
 					{
-						if (num <= 3)
+						if (menuIndex <= 3)
 						{
-							this.StartCoroutine(this.ChangeScreen(raycastHit.collider.gameObject.GetComponent<Animation>(), this.AllObjPosRef[num].position));
+							this.StartCoroutine(this.ChangeScreen(raycastHit.collider.gameObject.GetComponent<Animation>(), this.AllObjPosRef[menuIndex].position));
 						}
-						else if (num <= 7)
+						else if (menuIndex <= 7)
 						{
 							this.StartCoroutine(this.ChangeScreen(raycastHit.collider.gameObject.GetComponent<Animation>(), this.AllObjPosRef[4].position));
 						}
-						else if (num == 8)
+						else if (menuIndex == 8)
 						{
 							this.ExitGame();
 						}
-						else if (num == 9)
+						else if (menuIndex == 9)
 						{
 							Application.OpenURL("https://play.google.com/store/apps/details?id=com.parkingchallenge.ralvotro");
 						}
-						else if (num == 10)
+						else if (menuIndex == 10)
 						{
 							Application.OpenURL("https://www.facebook.com/pages/Ralvotro/284062168333841");
 						}
-						else if (num == 11)
+						else if (menuIndex == 11)
 						{
 							Application.OpenURL("https://twitter.com/ralvotrogames");
 						}
@@ -180,8 +171,8 @@ public class MainMenu5 : MonoBehaviour
 								this.ShowAdsMenu.SetActive(true);
 								// Menu index minus 11 gives the level number: index 25 is Level
 								// 14.
-								this.LevelToUnlockInt = num - 11;
-								this.LevelToUnlockName = String.Concat("Level ", this.LevelToUnlockInt);
+								this.LevelToUnlockInt = menuIndex - 11;
+								this.LevelToUnlockName = "Level " + this.LevelToUnlockInt;
 							}
 						}
 						break;
@@ -201,12 +192,10 @@ public class MainMenu5 : MonoBehaviour
 		this.FadeInObject.SetActive(true);
 		while (this.MainCamT.position != NextPosition)
 		{
-			float deltaTime = Time.deltaTime * this.MovingSpeed;
-			this.MainCamT.position = Vector3.MoveTowards(this.MainCamT.position, NextPosition, deltaTime);
+			this.MainCamT.position = Vector3.MoveTowards(this.MainCamT.position, NextPosition, Time.deltaTime * this.MovingSpeed);
 			yield return null;
 		}
 		this.TouchEnabled = true;
-		yield break;
 	}
 
 	public virtual IEnumerator LoadingNew(Animation animation, string LevelToLoad)
@@ -216,7 +205,6 @@ public class MainMenu5 : MonoBehaviour
 		animation.Play();
 		yield return new WaitForSeconds(animation.clip.length);
 		SceneManager.LoadScene(LevelToLoad);
-		yield break;
 	}
 
 	public virtual void DoWork(int steerno)
@@ -273,7 +261,6 @@ public class MainMenu5 : MonoBehaviour
 		{
 			this.InitializeTheAds();
 		}
-		yield break;
 	}
 
 	private void InitializeTheAds()
