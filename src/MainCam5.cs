@@ -17,19 +17,19 @@ public class MainCam5 : MonoBehaviour
 
 	public Transform maincamT;
 
-	private int MinPinchZoomDist;
+	private int MinPinchZoomDist = 4;
 
-	private int MaxPinchZoomDist;
+	private int MaxPinchZoomDist = 10;
 
 	private float x;
 
-	private float y;
+	private float y = 30f;
 
 	private float prevDist;
 
 	private float curDist;
 
-	private float distance;
+	private float distance = 4f;
 
 	private Quaternion wantedrot;
 
@@ -48,18 +48,6 @@ public class MainCam5 : MonoBehaviour
 
 	[NonSerialized]
 	public static bool menuopen;
-
-	public MainCam5()
-	{
-		this.MinPinchZoomDist = 4;
-		this.MaxPinchZoomDist = 10;
-		this.y = 30f;
-		this.distance = 4f;
-	}
-
-	static MainCam5()
-	{
-	}
 
 	public virtual void OnEnable()
 	{
@@ -113,7 +101,7 @@ public class MainCam5 : MonoBehaviour
 					{
 						this.dirvector.z = this.dirvector.z - Time.deltaTime * 15f;
 					}
-					this.dirvector.z = Mathf.Clamp(this.dirvector.z, (float)(-this.MaxPinchZoomDist), (float)(-this.MinPinchZoomDist));
+					this.dirvector.z = Mathf.Clamp(this.dirvector.z, -this.MaxPinchZoomDist, -this.MinPinchZoomDist);
 				}
 				else if (this.dirvector.z > 0f)
 				{
@@ -125,7 +113,7 @@ public class MainCam5 : MonoBehaviour
 					{
 						this.dirvector.z = this.dirvector.z + Time.deltaTime * 15f;
 					}
-					this.dirvector.z = Mathf.Clamp(this.dirvector.z, (float)this.MinPinchZoomDist, (float)this.MaxPinchZoomDist);
+					this.dirvector.z = Mathf.Clamp(this.dirvector.z, this.MinPinchZoomDist, this.MaxPinchZoomDist);
 				}
 				this.prevDist = this.curDist;
 			}
@@ -138,12 +126,12 @@ public class MainCam5 : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector3 = this.target.InverseTransformDirection(this.targetRB.velocity);
+		Vector3 localVelocity = this.target.InverseTransformDirection(this.targetRB.velocity);
 		// At 3 units/s or more forward the camera swings behind the target, in reverse it swings
 		// in front.
-		if (vector3.z >= 3 || vector3.z <= -3)
+		if (localVelocity.z >= 3 || localVelocity.z <= -3)
 		{
-			if (vector3.z >= 3)
+			if (localVelocity.z >= 3)
 			{
 				if (this.dirvector.z > 0f)
 				{
@@ -152,7 +140,7 @@ public class MainCam5 : MonoBehaviour
 					this.y = Mathf.Clamp(this.y, -this.y, -this.y);
 				}
 			}
-			else if (vector3.z <= -3 && this.dirvector.z < 0f)
+			else if (localVelocity.z <= -3 && this.dirvector.z < 0f)
 			{
 				this.dirvector.z = this.dirvector.z * -1;
 				this.y = Mathf.Clamp(this.y, -this.y, -this.y);
