@@ -7,10 +7,6 @@ using UnityEngine;
 [Serializable]
 public class AdsInfo5 : MonoBehaviour
 {
-	public AdsInfo5()
-	{
-	}
-
 	public virtual void Main()
 	{
 	}

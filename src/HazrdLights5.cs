@@ -11,12 +11,7 @@ public class HazrdLights5 : MonoBehaviour
 
 	private int TotalSeconds;
 
-	private float TimeInterval;
-
-	public HazrdLights5()
-	{
-		this.TimeInterval = 0.5f;
-	}
+	private float TimeInterval = 0.5f;
 
 	public virtual void Start()
 	{

@@ -7,10 +7,6 @@ using UnityEngine;
 [Serializable]
 public class InfoScript : MonoBehaviour
 {
-	public InfoScript()
-	{
-	}
-
 	public virtual void Main()
 	{
 	}

@@ -19,17 +19,15 @@ public class TiltControl5 : MonoBehaviour
         // Only the first wheel is checked; an empty array throws here.
         if (WheelsToSteer[0])
         {
-            float _steerAngle;
-            int i = 0;
-            WheelCollider[] wheels = WheelsToSteer;
-            for (int count = wheels.Length; i < count; i++)
+            float steerAngle;
+            for (int i = 0; i < WheelsToSteer.Length; i++)
             {
                 // The angle scales with the fixed timestep. For example, a tilt of 0.5 with a step
                 // of 0.02 gives 5000*0.5*0.02 = 50 degrees before clamping.
-                _steerAngle = (5000 * Input.acceleration.x) * Time.deltaTime;
-                _steerAngle = Mathf.Clamp(_steerAngle, -(MaxSteerAngle), MaxSteerAngle);
+                steerAngle = (5000 * Input.acceleration.x) * Time.deltaTime;
+                steerAngle = Mathf.Clamp(steerAngle, -MaxSteerAngle, MaxSteerAngle);
                 // Every listed wheel gets the same angle.
-                wheels[i].steerAngle = _steerAngle;
+                WheelsToSteer[i].steerAngle = steerAngle;
             }
         }
     }

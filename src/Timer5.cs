@@ -17,9 +17,9 @@ public class Timer5 : MonoBehaviour
         CurrTime += Time.deltaTime;
         // For example, 125.7 seconds shows as "02 : 05". At 100 minutes or more, the minutes show
         // three digits.
-        float _min = Mathf.Floor(CurrTime / 60);
-        float _s = Mathf.Floor(CurrTime % 60);
-        Timer.text = _min.ToString("00") + " : " + _s.ToString("00");
+        float minutes = Mathf.Floor(CurrTime / 60);
+        float seconds = Mathf.Floor(CurrTime % 60);
+        Timer.text = minutes.ToString("00") + " : " + seconds.ToString("00");
     }
 
     public virtual void Main()
