@@ -56,11 +56,9 @@ public class PlayerCar5 : MonoBehaviour
         if (SceneManager.GetActiveScene().buildIndex > 24) Last5Levels = true;
         if (Last5Levels)
         {
-            int counter1 = 0;
             foreach (GameObject damage in DamageTextures)
             {
-                DamageTextures[counter1].SetActive(false);
-                counter1 = counter1 + 1;
+                damage.SetActive(false);
            } 
         }
         
@@ -69,10 +67,9 @@ public class PlayerCar5 : MonoBehaviour
         GearRatioLength = GearRatio.Length;
         // Lowering the center of mass to y = -1.07 makes the car less likely to tip over in turns;
         // StopTheVeichle and StartTheVeichle set the same value again.
-        var tempRigidBody = ThisRigidBody.centerOfMass;
-        var tempval1 = -1.07f;
-        tempRigidBody.y = tempval1;
-        ThisRigidBody.centerOfMass = tempRigidBody;
+        var centerOfMass = ThisRigidBody.centerOfMass;
+        centerOfMass.y = -1.07f;
+        ThisRigidBody.centerOfMass = centerOfMass;
     
         StartCoroutine(StartTheVeichle());
     }
@@ -235,7 +232,7 @@ public class PlayerCar5 : MonoBehaviour
             var lights = alarm.transform.GetChild(0).gameObject;
             // Assumes the alarm object has a child holding the AudioSource, and that child has a
             // child with the lights.
-            StartCoroutine(OnAndOff((AudioSource)alarm.GetComponent(typeof(AudioSource)), lights));
+            StartCoroutine(OnAndOff(alarm.GetComponent<AudioSource>(), lights));
         }
         else if(collision.collider.gameObject.tag == "levcomppoint")
         {
@@ -296,20 +293,18 @@ public class PlayerCar5 : MonoBehaviour
         VeichleSound.Stop();
         ReverseSound.Stop();
         
-        var tempRigidBody1 = ThisRigidBody.centerOfMass;
-        var tempval2 = -1.07f;
-        tempRigidBody1.y = tempval2;
-        ThisRigidBody.centerOfMass = tempRigidBody1;
+        var centerOfMass = ThisRigidBody.centerOfMass;
+        centerOfMass.y = -1.07f;
+        ThisRigidBody.centerOfMass = centerOfMass;
         
         DisableControls();
     }
     public virtual IEnumerator StartTheVeichle()
     {
         EnableControls();
-        var tempRigidBody2 = ThisRigidBody.centerOfMass;
-        var tempval3 = -1.07f;
-        tempRigidBody2.y = tempval3;
-        ThisRigidBody.centerOfMass = tempRigidBody2;
+        var centerOfMass = ThisRigidBody.centerOfMass;
+        centerOfMass.y = -1.07f;
+        ThisRigidBody.centerOfMass = centerOfMass;
         
         foreach(var wheels7 in ColliderWheels)
         wheels7.brakeTorque = 0;

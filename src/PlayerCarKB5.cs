@@ -31,10 +31,9 @@ public class PlayerCarKB5 : MonoBehaviour
     {
         WheelsLength = ColliderWheels.Length;
         GearRatioLength = GearRatio.Length;
-        var tempRigidBody = ThisRigidBody.centerOfMass;
-        var tempval1 = -1.07f;
-        tempRigidBody.y = tempval1;
-        ThisRigidBody.centerOfMass = tempRigidBody;
+        var centerOfMass = ThisRigidBody.centerOfMass;
+        centerOfMass.y = -1.07f;
+        ThisRigidBody.centerOfMass = centerOfMass;
     }
     float CarSpeed;
     public AudioSource VeichleSound;
